@@ -13,8 +13,8 @@ namespace Sample_01_CSharp
         static void Main(string[] args)
         {
             var serverID = new Autodesk.Connectivity.WebServices.ServerIdentities();
-            serverID.DataServer = "192.168.85.128";
-            serverID.FileServer = "192.168.85.128";
+            serverID.DataServer = Environment.GetEnvironmentVariable("VAULT_SERVER") ?? "192.168.85.128";
+            serverID.FileServer = Environment.GetEnvironmentVariable("VAULT_SERVER") ?? "192.168.85.128";
             var Vault = "PDMC-Sample";
             var User = "CAD Admin";
             string Passwd = "";
