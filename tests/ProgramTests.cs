@@ -7,34 +7,51 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Runs each program's own Main on a vault file of its own; one class, since the runs set environment variables.</summary>
+    // One class, since the runs set process-wide environment variables.
     public class ProgramTests
     {
         const string Cats = "<Cat Id='3' Name='Project' EntClassId='FLDR' /><Cat Id='4' Name='Projekt' EntClassId='FLDR' />";
-        string file;
+        string file, vault;
 
-        void Main(string program, string cats)
+        void Main(string program, string cats, string vaultName = "PDMC-Sample")
         {
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             file = Path.Combine(dir, "PDMC-Sample.xml");
-            File.WriteAllText(file, "<Vault>" + cats + "<Folder Id='1' FullName='$' /><Folder Id='2' FullName='$/Designs' ParId='1' /></Vault>");
+            vault = "<Vault>" + cats + "<Folder Id='1' FullName='$' /><Folder Id='2' FullName='$/Designs' ParId='1' /></Vault>";
+            File.WriteAllText(file, vault);
             Environment.SetEnvironmentVariable("VAULT_SERVER", "localhost");
             Environment.SetEnvironmentVariable("VAULT_DATA", dir);
+            Environment.SetEnvironmentVariable("VAULT_NAME", vaultName);
             Assembly.Load(program).GetType(program + ".Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
         }
 
-        XElement NewFolder()
+        string NewFolder()
         {
-            return XDocument.Load(file).Root.Elements("Folder").Single(f => (string)f.Attribute("ParId") == "2");
+            var folder = XDocument.Load(file).Root.Elements("Folder").Single(f => (string)f.Attribute("ParId") == "2");
+            return folder.Attribute("FullName").Value + " Cat=" + (string)folder.Attribute("Cat");
         }
 
         [Fact]
         public void CreatesProjectFolder()
         {
             Main("Sample_01_CSharp", Cats);
-            var folder = NewFolder();
-            Assert.Equal("$/Designs/myDesignProject", (string)folder.Attribute("FullName"));
-            Assert.Equal("4", (string)folder.Attribute("Cat"));
+            Assert.Equal("$/Designs/myDesignProject Cat=4", NewFolder());
+        }
+
+        [Fact]
+        public void CreatesDatedProjectFolder()
+        {
+            Main("Sample_01_CSharp_VDF", Cats);
+            Assert.Matches(@"^\$/Designs/[^/:]+ Cat=3$", NewFolder());
+        }
+
+        [Fact]
+        public void LeavesVaultWithoutLoginOrProjectCategory()
+        {
+            Main("Sample_01_CSharp_VDF", Cats, null);
+            Assert.Equal(vault, File.ReadAllText(file));
+            Assert.Throws<TargetInvocationException>(() => Main("Sample_01_CSharp_VDF", "<Cat Id='4' Name='Projekt' EntClassId='FLDR' />"));
+            Assert.Equal(vault, File.ReadAllText(file));
         }
     }
 }
