@@ -36,13 +36,13 @@ namespace Sample_01_CSharp
                     // "$/" is the vault root, so this resolves the top-level Designs folder whose
                     // Id becomes the parent below.
                     var designsFld = myConnection.DocumentService.GetFolderByPath("$/Designs");                    
-                    var projectFld = myConnection.DocumentService.AddFolder("myDesignProject", designsFld.Id, false);
 
                     // "FLDR" limits the result to categories that can be applied to folders.
                     var cats = myConnection.CategoryService.GetCategoriesByEntityClassId("FLDR", true);
                     // The category is matched by its exact display name, so the comparison is
                     // case-sensitive.
                     var projCatID = cats.Where(n => n.Name == "Projekt").FirstOrDefault().Id;
+                    var projectFld = myConnection.DocumentService.AddFolder("myDesignProject", designsFld.Id, false);
                     // Both arrays are read pairwise by index, so each folder Id needs a category
                     // Id at the same position.
                     var folder = myConnection.DocumentServiceExtensions.UpdateFolderCategories(new long[] { projectFld.Id }, new long[] { projCatID });
@@ -55,8 +55,11 @@ namespace Sample_01_CSharp
                 {
                     throw ex;
                 }
-                // Dispose the connection
-                myConnection.Dispose();
+                finally
+                {
+                    // Dispose the connection
+                    myConnection.Dispose();
+                }
             }
             catch (Exception ex) { throw ex; }
         }
