@@ -45,11 +45,11 @@ namespace Sample_01_CSharp
                     var projectFld = myConnection.DocumentService.AddFolder("myDesignProject", designsFld.Id, false);
                     // Both arrays are read pairwise by index, so each folder Id needs a category
                     // Id at the same position.
-                    var folder = myConnection.DocumentServiceExtensions.UpdateFolderCategories(new long[] { projectFld.Id }, new long[] { projCatID });
+                    var folders = myConnection.DocumentServiceExtensions.UpdateFolderCategories(new long[] { projectFld.Id }, new long[] { projCatID });
 
                     // One folder was sent for update, so exactly one returned entry means it took
                     // the category.
-                    if(folder.Count() == 1) { Debug.Print("Successfully created project folder."); }
+                    if(folders.Count() == 1) { Debug.Print("Successfully created project folder."); }
                 }
                 catch (Exception ex)
                 {

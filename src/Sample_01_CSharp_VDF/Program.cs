@@ -41,21 +41,21 @@ namespace Sample_01_CSharp_VDF
                     Autodesk.Connectivity.WebServices.Folder ParentFolder = WSM.DocumentService.GetFolderByPath("$/Designs");
 
                     // today's date-time used as a folder name
-                    string BinderName = DateTime.Now.ToString();
+                    string FolderName = DateTime.Now.ToString();
                     // DateTime.Now.ToString() follows the current culture, so separators vary;
                     // slashes and colons are replaced because Vault paths treat them as special
                     // characters.
-                    BinderName = BinderName.Replace("/", "-");
-                    BinderName = BinderName.Replace(":", "-");
+                    FolderName = FolderName.Replace("/", "-");
+                    FolderName = FolderName.Replace(":", "-");
 
                     // get a Category ID for a folder category "Project"
                     ACW.Cat[] CatAry = WSM.CategoryService.GetCategoriesByEntityClassId("FLDR", true);
                     // FirstOrDefault yields null when no folder category is named exactly
                     // "Project", so reading Id then throws before any folder is created.
-                    long ids = CatAry.Where(n => n.Name == "Project").FirstOrDefault().Id;
+                    long CatID = CatAry.Where(n => n.Name == "Project").FirstOrDefault().Id;
 
                     // create a new folder by passing the Category ID
-                    ACW.Folder CtrlFolder = WSM.DocumentServiceExtensions.AddFolderWithCategory(BinderName, ParentFolder.Id, false, ids);
+                    ACW.Folder CtrlFolder = WSM.DocumentServiceExtensions.AddFolderWithCategory(FolderName, ParentFolder.Id, false, CatID);
                 }
                 catch (Exception ex)
                 {
