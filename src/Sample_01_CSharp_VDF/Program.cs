@@ -55,7 +55,7 @@ namespace Sample_01_CSharp_VDF
                     long CatID = CatAry.Where(n => n.Name == "Project").FirstOrDefault().Id;
 
                     // create a new folder by passing the Category ID
-                    ACW.Folder CtrlFolder = WSM.DocumentServiceExtensions.AddFolderWithCategory(FolderName, ParentFolder.Id, false, CatID);
+                    WSM.DocumentServiceExtensions.AddFolderWithCategory(FolderName, ParentFolder.Id, false, CatID);
                 }
                 catch (Exception ex)
                 {
