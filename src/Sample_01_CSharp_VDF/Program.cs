@@ -10,7 +10,7 @@ using System.Diagnostics;
 using ACW = Autodesk.Connectivity.WebServices;
 using ADSK = Autodesk.DataManagement.Client.Framework;
 using ADF = Autodesk.DataManagement.Client.Framework.Vault;
-using ManageCore = Autodesk.Connectivity.WebServicesTools;
+using ACWT = Autodesk.Connectivity.WebServicesTools;
 
 namespace Sample_01_CSharp_VDF
 {
@@ -24,7 +24,7 @@ namespace Sample_01_CSharp_VDF
 
 
             ADF.Currency.Connections.Connection m_conn = null;
-            ManageCore.WebServiceManager WSM = null;
+            ACWT.WebServiceManager WSM = null;
 
             try
             {
